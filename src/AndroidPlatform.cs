@@ -1,0 +1,8 @@
+/// <summary>
+/// The Android store the game is built for.
+/// </summary>
+public enum AndroidPlatform
+{
+    Google,
+    Amazon
+}
