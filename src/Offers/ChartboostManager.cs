@@ -102,7 +102,7 @@ namespace Offers {
             Logger.Log("Chartboost: DidCloseInterstitial", "AD_PLUGINS");
 
             BaseGenericSingleton<ApplicationManager>.Instance.CanQuitOnPause = true;
-            OnCloseInterstitital(new AdClosedEventArgs { WasClick = wasClick });
+            OnCloseInterstitial(new AdClosedEventArgs { WasClick = wasClick });
             // Requests the next interstitial at once so one is ready for the following show.
             Chartboost.cacheInterstitial(CBLocation.Default);
         }
@@ -127,7 +127,7 @@ namespace Offers {
             Logger.LogFormat("Chartboost: DidFailToLoadInterstitial {0}", "AD_PLUGINS", cbImpressionError);
             // The retry coroutine runs on the Chartboost component created in Initialize, so a
             // failure arriving before Initialize would find no listener.
-            listener.StartCoroutine(ReloadInterstitital());
+            listener.StartCoroutine(ReloadInterstitial());
         }
 
         private void ChartboostOnDidFailToLoadRewardedVideo(CBLocation cbLocation, CBImpressionError cbImpressionError) {
@@ -167,7 +167,7 @@ namespace Offers {
             }
         }
 
-        private void OnCloseInterstitital(AdClosedEventArgs e) {
+        private void OnCloseInterstitial(AdClosedEventArgs e) {
             var handler = CloseInterstitial;
             if (handler != null) handler(this, e);
         }
@@ -181,7 +181,7 @@ namespace Offers {
         /// With no network, polls every frame and caches as soon as a connection appears; with a
         /// network, waits 180 seconds before trying again.
         /// </summary>
-        private IEnumerator ReloadInterstitital() {
+        private IEnumerator ReloadInterstitial() {
             if (Application.internetReachability == NetworkReachability.NotReachable) {
                 while (Application.internetReachability == NetworkReachability.NotReachable) {
                     yield return null;
